@@ -1,0 +1,14 @@
+using UnityEngine;
+
+// скрипт "Магазина"
+
+public class ShopScript : MonoBehaviour {
+	
+	void Start() {
+	}
+	
+	void Update () {		
+		
+	}
+
+}
