@@ -23,7 +23,7 @@ public class BaseSoundController : MonoBehaviour
 
                 if (audioSource != null)
                 {
-                    audioSource.volume = value;
+                    cur_volume = value * multiplier;
                 }
 
             };
