@@ -58,6 +58,7 @@ namespace UnityEngine
             fixedTime = 0;
             frameCount = 0;
             pendingLevel = -1;
+            LevelBuilder = null;
             QuitRequested = false;
             Application.loadedLevel = 0;
             building = true;
