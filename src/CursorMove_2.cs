@@ -57,7 +57,7 @@ public class CursorMove_2 : MonoBehaviour
             float result_;
             result_ = (1f * Mathf.Sign(start_y)) + Mathf.Sign(Input.acceleration.y) * Mathf.Abs(Mathf.Abs(1) - Mathf.Abs(Input.acceleration.y)) - start_y;
             txt_z.text = (1f * Mathf.Sign(start_y)).ToString() + " + (" + Mathf.Sign(Input.acceleration.y).ToString() + " * |" + (Mathf.Abs(Mathf.Abs(1) - Mathf.Abs(Input.acceleration.y))).ToString() + "|) - (" + start_y.ToString() + ") = " + result_.ToString();
-            txt_z.text += "\nstart_y = " + start_x.ToString();
+            txt_z.text += "\nstart_y = " + start_y.ToString();
         }
 
     }

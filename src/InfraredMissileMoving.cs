@@ -50,7 +50,6 @@ public class InfraredMissileMoving : MonoBehaviour {
         if (cl.gameObject.tag == "FakeTarget")
         {
             target = cl.gameObject;
-            aim.AlarmFlag--;
         }
     }
 
