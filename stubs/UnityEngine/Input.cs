@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Escape, W, S }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
