@@ -68,7 +68,7 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name) { isPrefab = true };
 
         /// <summary>Ends the building of the scene: Awake runs on every active component.</summary>
-        public static void EndBuild()
+        static void EndBuild()
         {
             if (!building)
                 return;
