@@ -31,7 +31,7 @@ public class HumEnemyShot : MonoBehaviour {
 			var setupT = new Quaternion(90, 90, 0, 1);
 			setupT = transform.rotation;
 			GameObject bul = Instantiate(bullet, transform.position, setupT) as GameObject;
-			// dir is not normalized, so speed grows with distance: at 100 units, 450 gives 45000.
+			// dir is a unit vector, so the bullet flies at speed.
 			bul.GetComponent<Rigidbody>().velocity = dir*speed;
 			if(myClip != null)
 			{

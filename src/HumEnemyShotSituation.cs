@@ -20,7 +20,6 @@ public class HumEnemyShotSituation : MonoBehaviour {
 		bool hit = Physics.Raycast(r, out r_hit,range,layerMask);
 		if(hit && r_hit.collider != null && r_hit.collider.tag=="Hero")
 		{
-			// The direction is passed on unnormalized.
 			GetComponent<HumEnemyShot>().dir=r.direction;
 			GetComponent<HumEnemyShot>().fireFlag=1;
 		}

@@ -75,6 +75,23 @@ public class EnemyShootingTests : EnemyWorld
         Assert.DoesNotMatch("Base|Barrel", log.ToString());
     }
 
+    [Fact]
+    public void RiflemanRoundsHurtHeroOnceEach()
+    {
+        var hero = At(Make<HeroStats>("Hero"), 0, 0, 240);
+        Add<BoxCollider>(hero).size = V(20, 20, 20);
+        hero.hpValue = Make<UnityEngine.UI.Slider>("HP").gameObject; hero.dmg_UI = Make("Flash");
+        var body = At(Make<SphereCollider>("Body", hero.gameObject), 0, 0, 240);
+        body.tag = "Hero"; body.gameObject.layer = 11; body.radius = 10;
+        var gun = Make<HumEnemyShotSituation>("Rifle"); gun.range = 400;
+        var shot = Add<HumEnemyShot>(gun);
+        shot.pouse_ = 1; shot.speed = 450; (shot.bullet = Ammo()).AddComponent<Enemy_Bullet>().damage = 9;
+        Host.Seconds(0.1f);
+        Near(V(0, 0, 450), Clone("Ammo").rigidbody.velocity);
+        Host.Seconds(2.7f);
+        Assert.Equal((100 - 3 * 9, 0), (hero.HP, Count()));
+    }
+
     static HumEnemyShot Soldier<T>(float x) where T : Component
     {
         var s = Make<T>("Soldier");
@@ -105,7 +122,7 @@ public class EnemyShootingTests : EnemyWorld
         zs.fireFlag = 1; hero.position = V(100, 0, 200);
         Host.Seconds(2.5f);
         Assert.True(mover.position.z < 51);
-        Near((hero.position - mover.position) * 2, Clone("Ammo").rigidbody.velocity);
+        Near((hero.position - mover.position).normalized * 2, Clone("Ammo").rigidbody.velocity);
         Assert.Equal(6, Count());
         Faces(mover, hero.position); Faces(r.transform.parent, hero.position);
         Assert.Equal(2, h.GetComponent<Animator>().GetInteger("State"));

@@ -92,7 +92,7 @@ public class HeroGunTests : World
 		Assert.InRange(Vector3.Angle(Shots()[0], V(0, 40, 295)), 0.01f, 1.5f);
 		Object.Destroy(rock);
 		Host.Frames(13, 0.02f);
-		Assert.InRange(Vector3.Angle(Shots()[1], V(0, 40, 15980)), 0, 1.5f);
+		Assert.InRange(Vector3.Angle(Shots()[1], V(0, 40, 380)), 0, 0.1f);
 		Assert.Equal(2, g.audio.played.Count);
 	}
 

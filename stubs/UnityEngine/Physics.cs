@@ -124,10 +124,12 @@ namespace UnityEngine
 
     public struct Ray
     {
-        /// <summary>The direction stays as set; casts use it normalised.</summary>
-        public Vector3 origin, direction;
+        Vector3 dir;
+        public Vector3 origin;
+        /// <summary>Always a unit vector, as Unity's: what is assigned is normalised.</summary>
+        public Vector3 direction { get => dir; set => dir = value.normalized; }
 
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
     }
 
     public struct RaycastHit
@@ -168,7 +170,7 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {
-            Vector3 dir = ray.direction.normalized;
+            Vector3 dir = ray.direction;
             var hits = new List<RaycastHit>();
             if (dir == Vector3.zero)
                 return hits.ToArray();
