@@ -106,6 +106,9 @@ public class HeroStats : MonoBehaviour {
 	}
 
 	void NO_FUCKING_WATER(){
+		if (water != null && water.activeInHierarchy && water.transform.position.y > transform.position.y) {
+			transform.position = new Vector3 (transform.position.x, water.transform.position.y+25, transform.position.z);
+		}
 	}
 
 	void NO_FUCKING_TERRAIN(){

@@ -35,9 +35,27 @@ public class Lvl_Switcher_pref : MonoBehaviour {
 			break;
 		}
 		PlayersSystem.GetComponent<MoveOnLvl> ().Stand_place ();
+		if ((MApplication.CurrentLevel) % 2==0) {
+			flag_is_main = false;
+		}
+		else
+			flag_is_main = true;
 	}
 	void Show_quest(){
-
+		if (MApplication.CurrentLevel == 1) {
+			quest_text.text = quest0;
+			return;
+		}
+		else
+			if (!flag_is_main) {
+			quest_text.text = quest1;
+				return;
+			}
+			else
+			{
+			quest_text.text = quest2;
+				return;
+			}
 	}
 
 	void End_show_quest(){

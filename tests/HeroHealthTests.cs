@@ -111,7 +111,7 @@ public class HeroHealthTests : World
 	}
 
 	[Fact]
-	public void LiftedAboveHigherTerrainOnly()
+	public void LiftedAboveHigherTerrainAndShownWaterOnly()
 	{
 		var h = Hero(10);
 		var ground = Ground(50);
@@ -120,6 +120,20 @@ public class HeroHealthTests : World
 		ground.transform.position -= V(0, 20, 0);
 		Host.Frame();
 		Assert.Equal(75, h.transform.position.y, 3);
+
+		foreach (var (level, lifted) in new[] { (2, 65f), (6, 12f) })
+		{
+			Host.NewWorld();
+			MApplication.CurrentLevel = level;
+			h = Hero(12);
+			Put<WaterScript>("Water", V(0, 40, 0));
+			Host.Frame();
+			Assert.Equal(lifted, h.transform.position.y, 3);
+		}
+		Host.NewWorld();
+		h = Hero(12);
+		Host.Frame();
+		Assert.Equal(12, h.transform.position.y, 3);
 	}
 
 	[Fact]

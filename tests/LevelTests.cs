@@ -60,7 +60,7 @@ public class LevelTests : World
     [Fact]
     public void PrefabLevelIsInstantiatedAndPlayersStandOnItsPlace()
     {
-        foreach (var (start, level, expected) in new[] { (2, 2, 2), (0, 6, 3) })
+        foreach (var (start, level, expected, quest) in new[] { (1, 1, 1, "Train: Destroy three enemy vessel"), (2, 2, 2, "Destroy all enemies"), (0, 6, 3, "Destroy all enemies"), (7, 7, 1, "Destroy main vessel") })
         {
             Host.NewWorld();
             MApplication.CurrentLevel = level;
@@ -87,6 +87,7 @@ public class LevelTests : World
                 Assert.Equal(i == expected, GameObject.Find("Level" + i + "(Clone)") != null);
             Assert.Equal(new Vector3(100 * expected, 50, 0), players.transform.position);
             Assert.Equal(90, players.transform.eulerAngles.y, 3);
+            Assert.Equal(quest, sw.quest_text.text);
             Host.Seconds(0.15f);
             Assert.False(sw.quest_text.gameObject.activeSelf);
             Assert.Empty(Host.Errors);
