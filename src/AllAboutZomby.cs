@@ -177,6 +177,7 @@ public class AllAboutZomby : MonoBehaviour
             if (nma.desiredVelocity.magnitude < 0.1)
             {
                 NextPoint();
+                nma.destination = next_point;
 
                 
             }

@@ -49,7 +49,7 @@ public class BadBulletCollisions1 : MonoBehaviour {
             Debug.Log("ВЫЗЫВАЮ КРОВЬ НАХУЙ!");
             cl.gameObject.GetComponent<BloodGenerator>().GenerateBlood(this.transform.position, this.transform.forward); //Добавил кровь при попадании в противника 
          }
-         Destroy(this);
+         Destroy(gameObject);
       }
 
       if(cl.gameObject.tag == "Terrain"){

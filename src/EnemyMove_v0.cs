@@ -193,7 +193,7 @@ public class EnemyMove_v0 : MonoBehaviour {
 			float angle = Vector3.Angle (transform.forward, Br); // угол между своим направлением и героем.
 				
 			// 270 is the ramming range and 900 the range at which the craft turns back.
-			if (angle <= 15 && dist >= 270) {//полет на героя, если он не далеко.
+			if (angle <= 15 && dist >= 270 && !flag_turning) {//полет на героя, если он не далеко.
 				if (func_choice == "fly") {
 					flag_new_move = false;
 				}else {flag_new_move = true;}
@@ -201,7 +201,7 @@ public class EnemyMove_v0 : MonoBehaviour {
 				fly();
 			}
 
-			if (dist < 270) {
+			if (dist < 270 && !flag_turning) {
 				Debug.Log (dist);
 				if (func_choice == "dodgeHero") {
 					flag_new_move = false;
@@ -218,8 +218,8 @@ public class EnemyMove_v0 : MonoBehaviour {
 				make_distance();
 			}
 
-			// Once a turn starts, flag_turning keeps it going and blocks make_distance until the
-			// hero is within 2 degrees of forward, even after dist drops below 900.
+			// Once a turn starts, flag_turning keeps it going and blocks the other manoeuvres until
+			// the hero is within 2 degrees of forward, even after dist drops below 900.
 			if ((angle >= 15 && dist >= 900) || flag_turning) {//разворот.
 				flag_turning = true;
 				if (func_choice == "turn") {

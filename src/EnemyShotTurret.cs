@@ -57,7 +57,10 @@ public class EnemyShotTurret : MonoBehaviour
 			{
 				for(int i = 0; i < bor.transform.childCount; i++)
 				{
-					Physics.IgnoreCollision (bul.collider, bor.transform.GetChild(i).collider);
+					if(bor.transform.GetChild(i).collider!=null)
+					{
+						Physics.IgnoreCollision (bul.collider, bor.transform.GetChild(i).collider);
+					}
 				}
 			}
 			var ExpPosition=(transform.TransformDirection (new Vector3(0,0,45) ) + transform.position);

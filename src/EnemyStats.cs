@@ -72,13 +72,15 @@ using KGFNavigation;
 	}
 	void Death()
 	{   
-		    // already_die ensures WinScript.Remove runs once even though Update calls Death every
-		    // frame while dead. With no death clip, the win counter is not told.
-		    if (myClip_die !=null && !already_die )
+		    // already_die makes Death run once, though Update calls it every frame while dead and
+		    // several hits can land in one frame.
+		    if (already_die)
+			    return;
+		    already_die = true;
+		    GameObject.Find("Center").GetComponent<WinScript>().Remove();
+		    if (myClip_die !=null)
 			{
-				already_die = true;
 				Debug.Log("я проигрываю звук смерти");
-				GameObject.Find("Center").GetComponent<WinScript>().Remove();
 				GetComponent<AudioSource>().mute=true;
 				audio.PlayOneShot(myClip_die,10);
 			}

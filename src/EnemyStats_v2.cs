@@ -91,6 +91,7 @@ public class EnemyStats_v2 : MonoBehaviour {
 
         if (flag_dead == true)
         {
+            flag_dead = false;
             Die();
         }
         if(flag_agro_after_dmg == true)

@@ -23,5 +23,9 @@ public class HumEnemyShotSituation : MonoBehaviour {
 			GetComponent<HumEnemyShot>().dir=r.direction;
 			GetComponent<HumEnemyShot>().fireFlag=1;
 		}
+		else
+		{
+			GetComponent<HumEnemyShot>().fireFlag=0;
+		}
 	}
 }

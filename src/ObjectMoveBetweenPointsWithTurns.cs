@@ -35,7 +35,7 @@ public class ObjectMoveBetweenPointsWithTurns : MonoBehaviour {
 			target = new Vector3 (waypoints [currentWayPoint].transform.position.x, transform.position.y, waypoints [currentWayPoint].transform.position.z);
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(-transform.position + target), speed_turn * Time.deltaTime);
 			
-			gameObject.transform.position += gameObject.transform.TransformDirection (0, 0, speed);
+			gameObject.transform.position += gameObject.transform.TransformDirection (0, 0, speed * 100 * Time.deltaTime);
 		}
 	}
 }

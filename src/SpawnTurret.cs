@@ -24,7 +24,7 @@ public class SpawnTurret : MonoBehaviour {
 		}
 		TurretCount_thislvl=2+(((MApplication.CurrentLevel-1)%4)+1);
 		for(int k=0;k<TurretCount_thislvl;k++){
-			int noda_number=Random.Range(0,spawnPoints.Length-1);
+			int noda_number=Random.Range(0,spawnPoints.Length);
 			GameObject current_drone = (GameObject)Instantiate(SimpleTurret, spawnPoints[noda_number], new Quaternion(0,0,0,0) );
 			Vector3[] new_spawnpoints=new Vector3[spawnPoints.Length-1];
 			int bbb=0;

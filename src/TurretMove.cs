@@ -27,10 +27,11 @@ public class TurretMove : MonoBehaviour {
 
         Guns_vector = Aim.gameObject.transform.position - gameObject.transform.position;
         float angle = Vector3.Angle(Guns_vector, vector - gameObject.transform.position);
+        if (Vector3.Cross(Guns_vector, vector - gameObject.transform.position).y < 0) angle = -angle;
         if (magnitude <= 9000)
         {
-            Body.transform.rotation = new Quaternion(transform.rotation.x, transform.rotation.y + angle, transform.rotation.z, transform.rotation.w);
-            Guns.transform.rotation = new Quaternion(transform.rotation.x, transform.rotation.y + angle, transform.rotation.z, transform.rotation.w);
+            Body.transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + angle, transform.eulerAngles.z);
+            Guns.transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + angle, transform.eulerAngles.z);
         }
     }
 }

@@ -86,14 +86,14 @@ public class EnemyHealthTests : EnemyWorld
         bg.flag_blood_on_hit_point = bg.flag_blood_on_floor = true;
         bg.prefab_blood_part = Prefab("Spray"); bg.prefab_blood_floor = Prefab("Pool");
         var good = Shot<GoodBulletCollisions>(-30);
-        Shot<BadBulletCollisions1>(-60);
+        var bad = Shot<BadBulletCollisions1>(-60).gameObject;
         Host.Frames(6);
         Assert.Equal(69, e.HP);
         Assert.Equal(172.5f, fill.localScale.x, 3);
         Near(V(0, 94, 0), Pos("Stain")); Near(V(0, 1, 0), Pos("Pool"));
         Near(V(0, 50, -1), Pos("Spray"));
         Host.Frames(30);
-        Assert.False(good || Clone("Spray"));
+        Assert.False(good || bad || Clone("Spray"));
         Assert.Equal(58, e.HP);
         Assert.Equal(2, audio.played.Count(p => p == (hit, 15)));
     }
@@ -110,7 +110,7 @@ public class EnemyHealthTests : EnemyWorld
     public void EnemyStatsDeaths()
     {
         var win = Make<WinScript>("Center");
-        win.enabled = false; win.Add(); win.Add(); win.Add();
+        win.enabled = false; win.Add(); win.Add(); win.Add(); win.Add();
         var count = typeof(WinScript).GetField("count_", BindingFlags.NonPublic | BindingFlags.Instance);
         Make("Enemy"); Make("Hero");
         var clip = new AudioClip();
@@ -125,7 +125,7 @@ public class EnemyHealthTests : EnemyWorld
         var icon = Make("KGFMapIcon_enemy", c.gameObject);
         Host.Frame();
         a.damage(); a.damage();
-        Assert.Equal(2, count.GetValue(win));
+        Assert.Equal(3, count.GetValue(win));
         Assert.True(a.audio.mute && a.audio.played.Contains((clip, 10f)));
         b.dead = true; c.damage(20);
         Host.Frames(3);
@@ -166,7 +166,10 @@ public class EnemyHealthTests : EnemyWorld
         tank.staff = crew; tank.corpse_of_this = Prefab("Corpse");
         Add<NavMeshAgent>(tank).destination = V(0, 0, 1);
         Add<isDriver>(truck).driver = crew[1];
+        var dead = Unit("Dead");
+        (dead.flag_dead, dead.flag_need_to_destroy, dead.die_sound) = (true, false, Prefab("Moan", "Moan"));
         Host.Frames(2);
+        Assert.Equal(1, Count("Moan"));
         var bar = s.transform.Find("Bar(Clone)");
         Near(V(0, 5, 0), bar.position - s.transform.position); Near(V(2, 2, 2), bar.localScale);
         Faces(bar, V(0, 50, -100));

@@ -22,6 +22,10 @@ public class EnemyMovementTests : EnemyWorld
         Assert.Equal(16, turned[3], 1);
         Assert.Equal(28, turned[4], 1);
         Assert.True(c[4].position.magnitude < 900 && c[5].position.y > 5);
+        // Mid-turn with the hero close: one manoeuvre a frame.
+        Vector3 at = c[1].position = V(0, 0, 100);
+        Host.Frame();
+        Assert.Equal(2, (c[1].position - at).magnitude, 3);
     }
 
     [Fact]
@@ -86,6 +90,9 @@ public class EnemyMovementTests : EnemyWorld
         Assert.StartsWith("0101", seq[1]);
         Assert.StartsWith("0101", seq[2]);
         Assert.Equal("012", string.Concat(seq[3].Order().Distinct()));
+        Vector3 tAt = t.transform.position;
+        Host.Frame(0.1f);
+        Assert.Equal(20, (t.transform.position - tAt).magnitude, 1);
     }
 
     [Fact]
@@ -102,7 +109,7 @@ public class EnemyMovementTests : EnemyWorld
         var nav = Add<NavMeshAgent>(Make<TestNavMesh>("Nav"));
         Host.Seconds(1);
         Assert.Equal(45, tower.eulerAngles.y, 1);
-        var turned = new Quaternion(0, 90, 0, 1);
+        var turned = Quaternion.Euler(0, 90, 0);
         Assert.True(Quaternion.Angle(turned, body.rotation) + Quaternion.Angle(turned, guns.rotation) < 0.1f);
         Near(V(-6638, 311, 7308).normalized * 3.5f, nav.transform.position);
         e[0].position = V(-500, 0, 0); hero.position = V(0, 0, 9001);
@@ -112,5 +119,8 @@ public class EnemyMovementTests : EnemyWorld
         e[1].position = V(0, 0, -60);
         Host.Seconds(1);
         Assert.Equal(180, tower.eulerAngles.y, 1);
+        hero.position = V(-100, 50, 0);
+        Host.Frame();
+        Assert.Equal(270, body.eulerAngles.y, 1);
     }
 }

@@ -90,6 +90,9 @@ public class EnemyShootingTests : EnemyWorld
         Near(V(0, 0, 450), Clone("Ammo").rigidbody.velocity);
         Host.Seconds(2.7f);
         Assert.Equal((100 - 3 * 9, 0), (hero.HP, Count()));
+        hero.transform.position = V(0, 0, 500);
+        Host.Seconds(2);
+        Assert.Equal(0, Count());
     }
 
     static HumEnemyShot Soldier<T>(float x) where T : Component
@@ -101,6 +104,7 @@ public class EnemyShootingTests : EnemyWorld
         Add<Animator>(gun);
         var shot = Add<HumEnemyShot>(gun);
         shot.pouse_ = 1; shot.speed = 2; shot.bullet = Ammo();
+        shot.bullet.layer = 0; // off the hero's layer: rounds do not block the sight ray
         return shot;
     }
 

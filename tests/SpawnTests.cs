@@ -86,6 +86,7 @@ public class SpawnTests : World
         var turrets = GameObject.FindGameObjectsWithTag("Enemy");
         Assert.Equal(4, turrets.Length);
         Assert.Equal(4, turrets.Select(t => t.transform.position.x).Distinct().Count());
+        Assert.Contains(100, turrets.Select(t => t.transform.position.x)); // the last point too
         Assert.All(turrets, t => Assert.Equal(0, t.transform.position.y, 3));
         Assert.All(turrets, t => Assert.NotNull(t.GetComponent<GoDown>()));
 
