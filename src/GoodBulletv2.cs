@@ -69,7 +69,7 @@ public class GoodBulletv2 : MonoBehaviour {
             {
                 if (prefab_terrain_hit != null)
                 {
-                    GameObject A = Instantiate(prefab_terrain_hit, this.transform.position, new Quaternion(0, 0, 0, 0)) as GameObject;
+                    GameObject A = Instantiate(prefab_terrain_hit, rh.point, new Quaternion(0, 0, 0, 0)) as GameObject;
                     Destroy(A, 2f);
                 }
                 Destroy(this.gameObject);

@@ -3,6 +3,7 @@ using UnityEngine;
 public class GoodMissleSusicide : MonoBehaviour {
 	public AudioClip myClip;
 	public GameObject Explosion;
+	SphereCollider sp; // the blast sphere, added on the first collision only
 	// Use this for initialization
 	void Start () {
 		GameObject border = GameObject.Find ("Border");
@@ -44,7 +45,10 @@ public class GoodMissleSusicide : MonoBehaviour {
 
 	void OnCollisionEnter(Collision cl) {
 		Debug.Log ("Стольконовение");
-		SphereCollider sp = gameObject.AddComponent<SphereCollider>();
+		if (sp != null) {
+			return;
+		}
+		sp = gameObject.AddComponent<SphereCollider>();
 		Debug.Log ("Добавлен коллайдер");
 		sp.radius = 50;
 		Debug.Log ("Дан радиус");

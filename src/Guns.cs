@@ -36,7 +36,7 @@ public class Guns : MonoBehaviour {
 			BulletValue.GetComponent<Text> ().text = bullets.ToString ();
 
 			//Bullet start rotation
-			Quaternion rotate = new Quaternion(90,90,0,1);
+			Quaternion rotate = Quaternion.Euler(90,90,0);
 			
 			//Bullet creation
 			GameObject b = Instantiate (bullet, pointToShoot.transform.position, rotate) as GameObject;

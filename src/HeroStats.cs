@@ -60,6 +60,7 @@ public class HeroStats : MonoBehaviour {
 			}
 			else{
 				HP+=reg_HP/4;
+				if (HP > max_HP) HP = max_HP;
 				pouse_reg=1;
 			}
 		}

@@ -145,6 +145,10 @@ public class HeroUpgradeStats : MonoBehaviour {
 			upGun_aim_range=0;
 			upGun_aim_lerp_speed=0;
 			upGun_attack_speed=0;
+			button_Gun_dmg_up.gameObject.SetActive(true);
+			button_Gun_aim_range_up.gameObject.SetActive(true);
+			button_Gun_aim_lerp_speed_up.gameObject.SetActive(true);
+			button_Gun_attack_speed_up.gameObject.SetActive(true);
 			cheat_field.text = string.Empty;
 			PlayerPrefs.SetInt ("Money", money);
 			PlayerPrefs.SetInt ("lvlGun_dmg", upGun_dmg);

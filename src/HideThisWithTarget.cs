@@ -10,11 +10,14 @@ public class HideThisWithTarget : MonoBehaviour {
 	
 
 	void Update () {
+		// The children are hidden, not this object, so that Update keeps running and shows them again.
 		if (target.gameObject.active == true) {
-			gameObject.SetActive(true);
+			foreach (Transform child in transform)
+				child.gameObject.SetActive(true);
 		}
 		if (target.gameObject.active == false) {
-			gameObject.SetActive(false);
+			foreach (Transform child in transform)
+				child.gameObject.SetActive(false);
 		}
 	}
 }

@@ -50,6 +50,7 @@ public class InfraredMissileMoving : MonoBehaviour {
         if (cl.gameObject.tag == "FakeTarget")
         {
             target = cl.gameObject;
+            new_target = cl.gameObject;
         }
     }
 

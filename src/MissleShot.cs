@@ -32,7 +32,7 @@ public class MissleShot : MonoBehaviour {
 	}
 
 	public void MissleShot_(){
-		GameObject ggg=new GameObject();
+		GameObject ggg=null;
 		Debug.Log("пиу пиу ракетой");
 		if (Missile==null){
 			Debug.Log("Да что за хуйня!");
@@ -91,7 +91,7 @@ public class MissleShot : MonoBehaviour {
 					GameObject gg = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));
 					gg.transform.LookAt(r.origin+r.direction*8000);
 					Debug.Log("я внатуре рисую луч");
-					gg.GetComponent<Rigidbody>().velocity=((r.origin+r.direction*8000).normalized)*speed;
+					gg.GetComponent<Rigidbody>().velocity=gg.transform.TransformDirection(new Vector3(0,0,speed));
 					pause=max_pause;
 				}
 			} else

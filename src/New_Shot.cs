@@ -110,6 +110,9 @@ public class New_Shot : MonoBehaviour {
 				}
 			}
 		}// of for
+		if (current_turget_from_aim == null && AIM_red != null) {
+			AIM_red.gameObject.SetActive (false);
+		}
 	
 
 }
@@ -192,6 +195,7 @@ public class New_Shot : MonoBehaviour {
 			if (current_turget_from_aim != null) {
 
 				GameObject temp_Missile=new GameObject ();
+				Destroy (temp_Missile); // a placeholder only: it goes at the end of the frame
 				if (flag_more_then_one_barrel == false) {
 					float temp_v=0;
 					float temp_h=0;
@@ -248,6 +252,7 @@ public class New_Shot : MonoBehaviour {
 					}
 				}
 
+				audio.PlayOneShot (myClip_shot, 0.3f);
 
 
 			} else  {
@@ -292,6 +297,7 @@ public class New_Shot : MonoBehaviour {
 
 				
 					GameObject temp_Missile=new GameObject ();
+					Destroy (temp_Missile);
 					if (flag_more_then_one_barrel == false) {
 						float temp_v=0;
 						float temp_h=0;
@@ -336,6 +342,7 @@ public class New_Shot : MonoBehaviour {
 				} else{
 					Debug.Log ("==");
 					GameObject temp_Missile=new GameObject ();
+					Destroy (temp_Missile);
 					Vector3 temp_vec=r.origin + r.direction * range_to_fly_if_no_point;
 					if (flag_more_then_one_barrel == false) {
 						float temp_v=0;
@@ -366,6 +373,8 @@ public class New_Shot : MonoBehaviour {
 						for (int i = 0; i < barrel_array.Length; i++) {
 							temp_Missile = Instantiate (Missile, barrel_array [i].transform.position, transform.rotation) as GameObject;
 							Physics.IgnoreCollision (temp_Missile.collider, Object_parent_with_collider.collider);
+							offset_vector = barrel_array [i].transform.position - transform.position;
+							offset_vector*=offset_multiplier;
 							temp_Missile.transform.LookAt (temp_vec+offset_vector);
 							if(flag_is_spray==true){
 								temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier/3);

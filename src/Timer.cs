@@ -34,7 +34,7 @@ public class Timer : MonoBehaviour {
 			if (secondgametime>=1){
 				timersecond=timersecond+1;
 			}
-			secondend=secondgametime-timersecond;
+			secondend=secondgametime-(int)secondgametime;
 			str_secondend=secondend.ToString();
 			int kolvo_simvolov=str_secondend.IndexOf('.');
 			str_secondend=str_secondend.Remove(0, kolvo_simvolov+1);

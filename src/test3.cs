@@ -42,11 +42,11 @@ public class test3 : MonoBehaviour
 		{
 			acceleration = Input.acceleration;
 
-			// Dividing by this constant converts Atan's radians to degrees. When y is zero the
-			// divisions become infinite or NaN.
-			calculateAngle = new Vector3(Mathf.Atan(acceleration.z/acceleration.y)/0.0174532924F, 0, Mathf.Atan(acceleration.x/acceleration.y)/0.0174532924F);
+			// Dividing by this constant converts Atan2's radians to degrees. Angles are measured from
+			// -y, where a device held upright points, and stay defined when y is zero.
+			calculateAngle = new Vector3(Mathf.Atan2(-acceleration.z,-acceleration.y)/0.0174532924F, 0, Mathf.Atan2(-acceleration.x,-acceleration.y)/0.0174532924F);
 
-			// Atan gives -90 to 90 degrees, so negative results wrap: -30 becomes 330.
+			// Atan2 gives -180 to 180 degrees, so negative results wrap: -30 becomes 330.
 			if (calculateAngle.x < 0) calculateAngle.x = (360 + calculateAngle.x);
 			// Y is always 0 here, so this check never changes it.
 			if (calculateAngle.y < 0) calculateAngle.y = (360 + calculateAngle.y);

@@ -53,6 +53,7 @@ public class HeroGunTests : World
 		Host.Frames(50, 0.02f);
 		Assert.True(g.AIM_red.activeSelf);
 		Assert.Equal(75, e.cur_hp);
+		Assert.Null(GameObject.Find("New Game Object"));
 	}
 
 	[Fact]
@@ -94,6 +95,7 @@ public class HeroGunTests : World
 		Host.Frames(13, 0.02f);
 		Assert.InRange(Vector3.Angle(Shots()[1], V(0, 40, 380)), 0, 0.1f);
 		Assert.Equal(2, g.audio.played.Count);
+		Assert.Null(GameObject.Find("New Game Object"));
 	}
 
 	[Fact]
@@ -137,7 +139,7 @@ public class HeroGunTests : World
 		Host.Seconds(1);
 		foreach (string made in new[] { "Splash", "Hit", "Blast" })
 			Assert.NotNull(GameObject.Find(made + "(Clone)"));
-		Assert.Equal(70, GameObject.Find("Dust(Clone)").transform.position.z, 3);
+		Assert.Equal(95, GameObject.Find("Dust(Clone)").transform.position.z, 3);
 		Assert.Equal(93, ship.cur_hp);
 		Assert.Equal(new[] { true, true, true, false }, shells.Select(s => s == null));
 		Host.Seconds(9.1f);

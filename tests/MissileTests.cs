@@ -56,11 +56,13 @@ public class MissileTests : World
 	{
 		PlayerPrefs.SetInt("lvlMissile", 5);
 		var m = Launcher();
+		foreach (var far in new[] { hero, m.Camera_, m.AIM })
+			far.transform.position += V(8000, 0, 0);
 		Host.Frame();
 		m.MissleShot_();
-		Assert.Equal(V(0, 0, 300), Tagged("Missile")[0].rigidbody.velocity);
+		Assert.True((Tagged("Missile")[0].rigidbody.velocity - V(0, 10, 7980).normalized * 300).magnitude < 0.1f);
 		m.flag_is_target = true;
-		m.target_from_aim = Put<Transform>("Target", V(100, 0, 100)).gameObject;
+		m.target_from_aim = Put<Transform>("Target", V(8100, 0, 100)).gameObject;
 		Host.Seconds(1.1f);
 		m.MissleShot_();
 		Assert.Equal(0, Vector3.Angle(Tagged("Missile")[1].rigidbody.velocity, V(100, 10, 100)), 2);
@@ -125,10 +127,8 @@ public class MissileTests : World
 		Assert.InRange(Vector3.Angle(missile.transform.forward, -missile.transform.position), 0, 10);
 		ft.ShotFakeTarget();
 		Host.Seconds(2.5f);
-		Assert.Equal("Flare(Clone)", missile.target.name);
-		Assert.Equal(1, center.AlarmFlag);
-		Host.Seconds(6);
-		Assert.True(missile == null);
+		// Drawn to the decoy, it blows up there while the decoy still burns.
+		Assert.True(missile == null && Tagged("FakeTarget").Length == 1);
 		Assert.Equal(0, center.AlarmFlag);
 		Host.Frame();
 		Assert.False(center.Alarm.activeSelf);

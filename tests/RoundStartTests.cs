@@ -88,17 +88,18 @@ public class RoundStartTests : World
             panel.SetActive(false);
         var frame = Make<HideThisWithTarget>("MapFrame");
         frame.target = menus.mini_map;
+        var border = Make("Border", frame.gameObject);
         Host.Frame();
-        Assert.True(menus.mini_map.activeSelf && frame.gameObject.activeSelf);
+        Assert.True(menus.mini_map.activeSelf && border.activeInHierarchy);
 
         shop.OpenShop_();
         Host.Frame();
         Assert.True(shopUI.activeSelf && shop.shop.activeSelf);
-        Assert.False(game.activeSelf || menus.mini_map.activeSelf || frame.gameObject.activeSelf);
+        Assert.False(game.activeSelf || menus.mini_map.activeSelf || border.activeInHierarchy);
 
         shop.CloseShop_();
         Host.Frame();
-        Assert.True(game.activeSelf && menus.mini_map.activeSelf);
+        Assert.True(game.activeSelf && menus.mini_map.activeSelf && border.activeInHierarchy);
         Assert.False(shopUI.activeSelf || shop.shop.activeSelf);
     }
 }
