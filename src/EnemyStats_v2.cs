@@ -60,6 +60,7 @@ public class EnemyStats_v2 : MonoBehaviour {
     public bool flag_already_model_after_death;
 
     public int const_hp_for_multiplie;
+    bool already_die;
 
 	// Use this for initialization
 	void Start () {
@@ -91,7 +92,6 @@ public class EnemyStats_v2 : MonoBehaviour {
 
         if (flag_dead == true)
         {
-            flag_dead = false;
             Die();
         }
         if(flag_agro_after_dmg == true)
@@ -154,6 +154,11 @@ public class EnemyStats_v2 : MonoBehaviour {
     }
     void Die()
     {
+        // Once only, though Update calls it every frame while flag_dead is set and a body that
+        // stays can still be hit.
+        if (already_die)
+            return;
+        already_die = true;
         if(die_sound != null)
         {
             Instantiate(die_sound, this.transform.position, new Quaternion());

@@ -24,7 +24,7 @@ public class InfraredMissileMoving : MonoBehaviour {
         if (target != null)
         {
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(-transform.position + target.transform.position), speed_turn*Time.deltaTime);
-            gameObject.transform.position += gameObject.transform.TransformDirection(0, 0, speed_fly);
+            gameObject.transform.position += gameObject.transform.TransformDirection(0, 0, speed_fly * 100 * Time.deltaTime);
             if (new_target != null)
             {
                 if ((target.transform.position - gameObject.transform.position).magnitude <= 170)

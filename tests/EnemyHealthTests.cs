@@ -159,7 +159,7 @@ public class EnemyHealthTests : EnemyWorld
         s.parent_transport = truck.gameObject;
         s.flag_is_parent_transport = s.flag_generate_blood = s.flag_is_hp_bar = s.flag_is_model_after_death = true;
         Make<Image>("Hp_value", s.hp_bar_perf = Prefab("Bar"));
-        s.hp_bar_size_scale = 2; s.indent = 5; s.prefab_blood_sprite = Prefab("Blood"); s.die_sound = Prefab("Cry");
+        s.hp_bar_size_scale = 2; s.indent = 5; s.prefab_blood_sprite = Prefab("Blood"); s.die_sound = Prefab("Cry", "Cry");
         s.model_after_death = Prefab("Wreck", "Finish"); s.time_to_destoy_model_after_death = 1;
         var crew = new[] { s.gameObject, Make("Driver") };
         var tank = Make<Is_staff>("Tank");
@@ -182,7 +182,7 @@ public class EnemyHealthTests : EnemyWorld
         s.Damage(6); s.Damage(1);
         Host.Frame();
         Assert.False(s);
-        Assert.True(Count("Finish") == 1 && Clone("Cry") && tank);
+        Assert.True(Count("Finish") == 1 && Count("Cry") == 1 && tank);
         Object.Destroy(crew[1]);
         Host.Frames(2);
         Vector3 truckAt = truck.transform.position;

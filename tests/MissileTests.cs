@@ -132,8 +132,11 @@ public class MissileTests : World
 		Assert.Equal(0, center.AlarmFlag);
 		Host.Frame();
 		Assert.False(center.Alarm.activeSelf);
-		Infrared();
+		var next = Infrared();
 		Host.Frames(2);
 		Assert.True(center.Alarm.activeSelf);
+		Vector3 at = next.transform.position;
+		Host.Frame(0.1f);
+		Assert.Equal(30, (next.transform.position - at).magnitude, 1);
 	}
 }
