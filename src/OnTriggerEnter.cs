@@ -2,7 +2,7 @@ using UnityEngine;
 using KGFMath;
 using KGFScriptBot.Movement;
 
-public class СatchTriggerEnter : MonoBehaviour
+public class CatchTriggerEnter : MonoBehaviour
 {
     void Start()
     {

@@ -75,7 +75,7 @@ public class CameraTests : World
             Near(lean, body.transform.localEulerAngles.z);
         }
 
-        var calc = Make<СalculationAngle>("Calc");
+        var calc = Make<CalculationAngle>("Calc");
         (calc.transform.position, calc.target) = (V(0, 10, 0), Make("Point"));
         calc.target.transform.position = V(0, 10, 20);
         var ground = Make<BoxCollider>("Ground");
@@ -118,7 +118,7 @@ public class CameraTests : World
         tree.gameObject.AddComponent<SimpleLODShowInfo>().lodSwitcher = tree;
         foreach (var type in new[] { typeof(SimpleLODTredMill), typeof(Rigidbody), typeof(test1), typeof(BaseStats), typeof(CameraController),
             typeof(ShopScript), typeof(TestMainCamera), typeof(TestScript2), typeof(T4MBillBObjSC), typeof(T4MPartSC), typeof(T4MPlantObjSC),
-            typeof(СatchTriggerEnter), typeof(NoRotateScript) })
+            typeof(CatchTriggerEnter), typeof(NoRotateScript) })
             tree.gameObject.AddComponent(type);
         Host.Frame();
         Assert.Equal("LOD 1", GUI.labels[0].text);

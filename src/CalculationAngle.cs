@@ -1,7 +1,7 @@
 using UnityEngine.UI;
 using UnityEngine;
 
-public class СalculationAngle : MonoBehaviour
+public class CalculationAngle : MonoBehaviour
 {
 	public GameObject target;
 	public GameObject test_sphere;
