@@ -11,34 +11,34 @@ public class FakeTarget : MonoBehaviour {
     private float[] CDfake_targets;
     public Text txt_count;
     public int FakeTargetCount = 3;
-    private int pos;
+    private int ready_count;
 
 	void Start () {
         CDfake_targets =  new float [FakeTargetCount];
         pause = pause_;
-        pos = FakeTargetCount;
+        ready_count = FakeTargetCount;
 	}
 
 	void Update () {
-        pos = 0;
+        ready_count = 0;
         for (int i = 0; i < FakeTargetCount; ++i)
         {
-            if (CDfake_targets[i] < 0) pos += 1;
+            if (CDfake_targets[i] < 0) ready_count += 1;
         }
-        if (txt_count != null) txt_count.text = pos.ToString();
+        if (txt_count != null) txt_count.text = ready_count.ToString();
         for (int i = 0; i < FakeTargetCount; ++i)
         {
             CDfake_targets[i] -= Time.deltaTime;
         }
-        int Buffer = -1;
+        int ready_index = -1;
         for (int i = 0; i < FakeTargetCount; ++i)
             if (CDfake_targets[i] < 0)
             {
-                Buffer = i;
+                ready_index = i;
                 break;
             }
         
-        if (Buffer == -1)
+        if (ready_index == -1)
         {
             float Fake_time = float.MaxValue;
             int Fake_num = -1;
@@ -69,17 +69,17 @@ public class FakeTarget : MonoBehaviour {
 
     public void ShotFakeTarget()
     {
-        int num = -1;
+        int index = -1;
         for (int i = 0; i < FakeTargetCount; ++i)
             if (CDfake_targets[i] < 0)
             {
                 CDfake_targets[i] = CD;
-                num = i;
+                index = i;
                 break;
             }
-        if (num != -1)
+        if (index != -1)
         {
-            Debug.Log(num);
+            Debug.Log(index);
             GameObject bullet = Instantiate(FakeTarget_, transform.position, new Quaternion()) as GameObject;
 
 		    bullet.GetComponent<Rigidbody>().velocity = transform.TransformDirection(new Vector3(speed, 0f, speed));

@@ -27,8 +27,8 @@ public class GoodBulletv2 : MonoBehaviour {
         curr_speed = this.GetComponent<Rigidbody>().velocity.magnitude;
 
         int player = 1 << 12;
-        int layer_2048 = 2048;
-        int union = player | layer_2048;
+        int not_for_enemy = 1 << 11;
+        int union = player | not_for_enemy;
         layerMaskFinal = ~union;
 
         if (dmg_from_PlayerPrefs == true)

@@ -8,14 +8,14 @@ public class InfraredMissileMoving : MonoBehaviour {
     public float radius;
 
     private GameObject new_target;
-    private AlarmInfMissile aim;
+    private AlarmInfMissile alarm;
 
 
 	// Use this for initialization
 	void Start () {
-        aim = GameObject.Find("Center").GetComponent<AlarmInfMissile>();
+        alarm = GameObject.Find("Center").GetComponent<AlarmInfMissile>();
         target = GameObject.Find("Hero");
-        aim.AlarmFlag++;
+        alarm.AlarmFlag++;
         GetComponent<SphereCollider>().radius = 100 + 50 * (PlayerPrefs.GetInt("lvlFakeTarget"));
 	}
 	
@@ -56,6 +56,6 @@ public class InfraredMissileMoving : MonoBehaviour {
 
     void OnDestroy()
     {
-        aim.AlarmFlag--;
+        alarm.AlarmFlag--;
     }
 }

@@ -32,7 +32,7 @@ public class MissleShot : MonoBehaviour {
 	}
 
 	public void MissleShot_(){
-		GameObject ggg=null;
+		GameObject hit_object=null;
 		Debug.Log("пиу пиу ракетой");
 		if (Missile==null){
 			Debug.Log("Да что за хуйня!");
@@ -63,7 +63,7 @@ public class MissleShot : MonoBehaviour {
 								Debug.Log("name "+r_hit[i].collider.name);
 								Debug.Log("tag "+r_hit[i].collider.tag);
 								final_point=r_hit[i].point;
-								ggg=r_hit[i].collider.gameObject;
+								hit_object=r_hit[i].collider.gameObject;
 							}													
 						}					
 					}
@@ -76,22 +76,22 @@ public class MissleShot : MonoBehaviour {
 				if (point_to_point!=new Vector3(-111111,-111111,-111111)) {
 					//STRELIAU 1
 					Debug.Log("!=");
-					Debug.Log(ggg.name);
+					Debug.Log(hit_object.name);
 					if (test!=null){
 						Instantiate(test,point_to_point, new Quaternion(0,0,0,0));
 					}
-					GameObject gg1 = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));					
-					gg1.transform.LookAt(point_to_point);
-					gg1.GetComponent<Rigidbody>().velocity=gg1.transform.TransformDirection(new Vector3(0,0,speed));
+					GameObject missile = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));					
+					missile.transform.LookAt(point_to_point);
+					missile.GetComponent<Rigidbody>().velocity=missile.transform.TransformDirection(new Vector3(0,0,speed));
 					pause=max_pause;
 				}
 				//STRELIAU 2
 				if (point_to_point==new Vector3(-111111,-111111,-111111)) {
 					Debug.Log("==");
-					GameObject gg = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));
-					gg.transform.LookAt(r.origin+r.direction*8000);
+					GameObject missile = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));
+					missile.transform.LookAt(r.origin+r.direction*8000);
 					Debug.Log("я внатуре рисую луч");
-					gg.GetComponent<Rigidbody>().velocity=gg.transform.TransformDirection(new Vector3(0,0,speed));
+					missile.GetComponent<Rigidbody>().velocity=missile.transform.TransformDirection(new Vector3(0,0,speed));
 					pause=max_pause;
 				}
 			} else
@@ -99,9 +99,9 @@ public class MissleShot : MonoBehaviour {
 				//СТреляю по таргету!!
 
 				Debug.Log("1");
-				GameObject gg1 = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));					
-				gg1.transform.LookAt(target_from_aim.transform.position);
-				gg1.GetComponent<Rigidbody>().velocity=gg1.transform.TransformDirection(new Vector3(0,0,speed));
+				GameObject missile = (GameObject)(Instantiate(Missile,transform.position,transform.rotation));					
+				missile.transform.LookAt(target_from_aim.transform.position);
+				missile.GetComponent<Rigidbody>().velocity=missile.transform.TransformDirection(new Vector3(0,0,speed));
 				pause=max_pause;
 			}
 			}

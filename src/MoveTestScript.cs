@@ -72,7 +72,7 @@ public class MoveTestScript : MonoBehaviour {
 	}
     void NextPoint()
     {
-        int num = UnityEngine.Random.Range(0, all_movement_points.Length);
-        next_point = all_movement_points[num];
+        int index = UnityEngine.Random.Range(0, all_movement_points.Length);
+        next_point = all_movement_points[index];
     }
 }

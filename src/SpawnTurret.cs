@@ -14,10 +14,10 @@ public class SpawnTurret : MonoBehaviour {
 	// Поэтому на каждой итерации количество поинтов уменьшается на 1.
 	
 	void Start () {
-		int ccc=SpawnPoints_.transform.childCount;
-		spawnPoints = new Vector3[ccc];
+		int point_count=SpawnPoints_.transform.childCount;
+		spawnPoints = new Vector3[point_count];
 		int jjj=0;
-		for (int i = 0; i < ccc; i++)
+		for (int i = 0; i < point_count; i++)
 		{
 			spawnPoints[jjj] = SpawnPoints_.transform.GetChild(i).transform.position + new Vector3(0,340,0);
 			jjj++;
@@ -27,11 +27,11 @@ public class SpawnTurret : MonoBehaviour {
 			int noda_number=Random.Range(0,spawnPoints.Length);
 			GameObject current_drone = (GameObject)Instantiate(SimpleTurret, spawnPoints[noda_number], new Quaternion(0,0,0,0) );
 			Vector3[] new_spawnpoints=new Vector3[spawnPoints.Length-1];
-			int bbb=0;
+			int new_index=0;
 			for(int m=0;m<spawnPoints.Length;m++){
 				if (m!=noda_number){
-					new_spawnpoints[bbb]=spawnPoints[m];
-					bbb++;
+					new_spawnpoints[new_index]=spawnPoints[m];
+					new_index++;
 				}
 			}
 			spawnPoints=new_spawnpoints;

@@ -427,11 +427,11 @@ public class SphereMove : MonoBehaviour {
 	}
 	
 	void elevation(){
-		float ww=-1*(0-rigidbody.velocity.z)/100;
+		float rot_x=-1*(0-rigidbody.velocity.z)/100;
 		
 		
-		float ee= (20-rigidbody.velocity.x)/180;
-		Quaternion deltaRotation = new Quaternion(ww,0,ee,1);
+		float rot_z= (20-rigidbody.velocity.x)/180;
+		Quaternion deltaRotation = new Quaternion(rot_x,0,rot_z,1);
 		gameObject.transform.rotation=deltaRotation;
 	}
 }

@@ -67,10 +67,10 @@ public class Timer : MonoBehaviour {
 		Debug.Log(timersecond);
 		float output_=minedgametime*60+timersecond;
 		Debug.Log(output_);
-		String ss=output_.ToString();
-		Debug.Log(ss);
-		int gfh=int.Parse(ss);
-		Debug.Log(gfh);
-		return gfh;
+		String str_output=output_.ToString();
+		Debug.Log(str_output);
+		int int_output=int.Parse(str_output);
+		Debug.Log(int_output);
+		return int_output;
 	}
 }

@@ -26,7 +26,7 @@ public class WinScript : MonoBehaviour
     GameObject enemy_main;
 
 
-    bool flag_trahat_eto_dermo = false;
+    bool flag_started = false;
     float pause_;
 
     void Awake()
@@ -56,13 +56,13 @@ public class WinScript : MonoBehaviour
             return;
         }
 
-        else if (flag_trahat_eto_dermo == false)
+        else if (flag_started == false)
         {
             Fake_start();
-            flag_trahat_eto_dermo = true;
+            flag_started = true;
 
         }
-        if (flag_trahat_eto_dermo == true)
+        if (flag_started == true)
         { 
             if (flag_is_one_main_target == true)
             {
@@ -74,15 +74,15 @@ public class WinScript : MonoBehaviour
             }
             else
             {
-                int flag_end = 0;
+                int alive_count = 0;
                 for (int i = 0; i < enemies.Length; i++)
                 {
                     if (enemies[i] != null)
                     {
-                        flag_end += 1;
+                        alive_count += 1;
                     }
                 }
-                if (flag_end == 0)
+                if (alive_count == 0)
                 {
                     SetCount(0);
                     return;
