@@ -101,7 +101,7 @@ public class EnemyStats_v2 : MonoBehaviour {
 	}
     void Update_hpbar()
     {
-        hp_value.fillAmount = 1 - (((float)max_hp - (float)cur_hp) / (float)max_hp);
+        hp_value.fillAmount = 1 - ((max_hp - cur_hp) / (float)max_hp);
     }
     public void Damage(int dmg)
     {

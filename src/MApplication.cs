@@ -18,7 +18,7 @@ public class MApplication
     static MApplication()
     {
         CurrentLevel = 1;
-        Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Debug.Log("MApplication initialization performed.");
     }
 

@@ -42,9 +42,9 @@ public class test3 : MonoBehaviour
 		{
 			acceleration = Input.acceleration;
 
-			// Dividing by this constant converts Atan2's radians to degrees. Angles are measured from
+			// Dividing by Mathf.Deg2Rad converts Atan2's radians to degrees. Angles are measured from
 			// -y, where a device held upright points, and stay defined when y is zero.
-			calculateAngle = new Vector3(Mathf.Atan2(-acceleration.z,-acceleration.y)/0.0174532924F, 0, Mathf.Atan2(-acceleration.x,-acceleration.y)/0.0174532924F);
+			calculateAngle = new Vector3(Mathf.Atan2(-acceleration.z,-acceleration.y)/Mathf.Deg2Rad, 0, Mathf.Atan2(-acceleration.x,-acceleration.y)/Mathf.Deg2Rad);
 
 			// Atan2 gives -180 to 180 degrees, so negative results wrap: -30 becomes 330.
 			if (calculateAngle.x < 0) calculateAngle.x = (360 + calculateAngle.x);
