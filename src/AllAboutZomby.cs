@@ -319,19 +319,13 @@ public class AllAboutZomby : MonoBehaviour
         
 
 
-        Vector3 new_target = all_movement_points[index];
-        next_point = new_target;
+        next_point = all_movement_points[index];
     }
 
 
     public GameObject test;
     void GunRotate()
     {
-        Vector3 point_gun = gun.transform.position;
-        Vector3 point_hero = hero.transform.position;
-        Vector3 point_zomby = transform.position;
-
-        Quaternion q = Quaternion.FromToRotation(gun.transform.forward, hero.transform.position - transform.position);
         Vector3 neobhodimoe_uglovoe_smewenie = transform.forward - gun.transform.forward;
 
         transform.forward = transform.forward + neobhodimoe_uglovoe_smewenie;

@@ -24,7 +24,7 @@ public class BadBulletCollisions1 : MonoBehaviour {
       if(cl.gameObject.tag == "Terrain") {
          if (Explos != null)
              {
-                 GameObject expl = Instantiate(Explos, transform.position, transform.rotation) as GameObject;
+                 Instantiate(Explos, transform.position, transform.rotation);
              }
              Destroy(gameObject);
       }

@@ -18,7 +18,6 @@ public class CalculationAngle : MonoBehaviour
 	
 	void Update ()
 	{
-		Vector3 v = (target.transform.position - transform.position).normalized;
 		// Cross(right, forward) points along this object's local down.
 		Vector3 k = Vector3.Cross(transform.right, transform.forward).normalized;
 		

@@ -103,10 +103,7 @@ public class CursorMove : MonoBehaviour
     {
         Input.gyro.enabled = true;
         float hrz_move = Input.acceleration.x - start_x;
-        float vert_move = Input.acceleration.y - start_y;
 
-        float previos_euler_x = gameObject.transform.localEulerAngles.x;
-        float previos_euler_x_2 = gameObject.transform.localEulerAngles.y * 2;
         gameObject.transform.localEulerAngles = gameObject.transform.localEulerAngles + new Vector3(0, hrz_move, 0) * sensitivity_y;
 
         Quaternion targetRotation = Quaternion.Inverse(gyroInitialRotation) * Input.gyro.attitude;
@@ -245,7 +242,6 @@ public class CursorMove : MonoBehaviour
         }
 
         float previos_euler_x = gameObject.transform.localEulerAngles.x;
-        float previos_euler_x_2 = gameObject.transform.localEulerAngles.y*2;
         gameObject.transform.localEulerAngles = gameObject.transform.localEulerAngles + new Vector3(0, hrz_move, 0) * sensitivity_y;
         if (previos_euler_x > 200) { previos_euler_x = previos_euler_x - 360; }
         if (previos_euler_x < 200)

@@ -37,8 +37,7 @@ public class EnemyShot : MonoBehaviour {
 		if (pouse < 0) {
 			transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 			pouse = max_pause;
-			var rotation = new Quaternion(90,90,0,1);
-			rotation = transform.rotation;
+			var rotation = transform.rotation;
 			GameObject clone = Instantiate(bullet, transform.position, rotation) as GameObject;
 			if (shot_effect != null) {
 

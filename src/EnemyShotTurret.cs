@@ -32,8 +32,7 @@ public class EnemyShotTurret : MonoBehaviour
 		if (pouse < 0){
 			// This allows at most one shot every 4.5 seconds.
 			pouse = 4.5f;
-			var setupT = new Quaternion(90, 90, 0, 1);
-			setupT = transform.rotation;
+			var setupT = transform.rotation;
 			// The bullet spawns 45 units ahead along the turret's local forward axis.
 			var CSpawn=(transform.TransformDirection (new Vector3(0,0,45) ) + transform.position);
 			GameObject bul = Instantiate(bullet, CSpawn, setupT) as GameObject;
@@ -64,8 +63,7 @@ public class EnemyShotTurret : MonoBehaviour
 				}
 			}
 			var ExpPosition=(transform.TransformDirection (new Vector3(0,0,45) ) + transform.position);
-			var setupT1 = new Quaternion(0, 0, 0, 0);
-			Instantiate (explos, ExpPosition, setupT1);
+			Instantiate (explos, ExpPosition, new Quaternion(0, 0, 0, 0));
 			// An unhit bullet is removed after 20 seconds.
 			Destroy(bul.gameObject, 20);
 		}

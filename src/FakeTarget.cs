@@ -41,13 +41,11 @@ public class FakeTarget : MonoBehaviour {
         if (ready_index == -1)
         {
             float Fake_time = float.MaxValue;
-            int Fake_num = -1;
             for (int i = 0; i < FakeTargetCount; ++i)
             {
                 if (CDfake_targets[i] < Fake_time)
                 {
                     Fake_time = CDfake_targets[i];
-                    Fake_num = i;
                 }
             }
             FakeTargetBotton.GetComponent<Image>().fillAmount = 1 - Fake_time / CD;

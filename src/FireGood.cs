@@ -19,7 +19,6 @@ public class FireGood : MonoBehaviour
     void Start()
     {
         clicked = false;
-        int i = 0;       
         fireFlag = 0;
         hero = GameObject.Find("havoc").gameObject;
         if (hero == null) { Debug.Log("FUCK"); }
@@ -97,8 +96,7 @@ public class FireGood : MonoBehaviour
                 right_leftFlag = 0;
             }
             pouse = 0.15f;
-            Quaternion Rot = new Quaternion(90, 90, 0, 1);
-            Rot = transform.rotation;
+            Quaternion Rot = transform.rotation;
 
             GameObject bullet_shot = Instantiate(bullet, transform.position, Rot) as GameObject;
             bullet_shot.GetComponent<Rigidbody>().velocity = Spreading(transform.TransformDirection(new Vector3(0, 0, speed)));

@@ -97,7 +97,6 @@ public class HeroUpgradeStats : MonoBehaviour {
 		If_cheat ();
 
 		
-		bool tr = true;
 		if(Input.touchCount > 0){
 			Touch touch = Input.touches[0];
 			
@@ -109,7 +108,6 @@ public class HeroUpgradeStats : MonoBehaviour {
 			case TouchPhase.Moved:
 				Vector2 deltaPos = touch.position - startPos;
 				transform.position = new Vector3(transform.position.x, startPos_this.y+deltaPos.y, transform.position.z); 
-				tr = false;
 				break;
 			case TouchPhase.Ended:
 				float tempo_y = transform.position.y;

@@ -28,8 +28,7 @@ public class HumEnemyShot : MonoBehaviour {
 	public void simple_shot(){
 		if (pouse < 0){
 			pouse = pouse_;
-			var setupT = new Quaternion(90, 90, 0, 1);
-			setupT = transform.rotation;
+			var setupT = transform.rotation;
 			GameObject bul = Instantiate(bullet, transform.position, setupT) as GameObject;
 			// dir is a unit vector, so the bullet flies at speed.
 			bul.GetComponent<Rigidbody>().velocity = dir*speed;

@@ -19,10 +19,6 @@ public class Incline : MonoBehaviour {
 	void Update () {
 
         Vector3 v3_other_parent = Vector3.Cross(transform.forward, transform.parent.transform.right);
-        Vector3 test_vector = (target.transform.position - transform.position);
-        test_vector = new Vector3(target.transform.position.x,transform.position.y,target.transform.position.z)-transform.position;
-        test_vector = test_vector.normalized;
-        test_vector = new Vector3(test_vector.x,transform.forward.y, test_vector.z);
 
         Vector3 test_projection_v3 = Vector3.ProjectOnPlane(target.transform.position - transform.position, v3_other_parent);
 

@@ -86,9 +86,6 @@ public class Keep_distance: MonoBehaviour {
         Vector3 right_vector = target.transform.position + target.transform.TransformDirection(0, 0, range);
         Vector3 cur_pos = transform.position;
 
-        Vector3 right_vector_test = right_vector - target.transform.position;
-        Vector3 cur_pos_test = cur_pos - target.transform.position;
-
         Recurs(0,right_vector,cur_pos,((count+1)/2));
         for (int i = 1; i < count+1; i++)
         {

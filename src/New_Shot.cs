@@ -202,7 +202,6 @@ public class New_Shot : MonoBehaviour {
 					if(flag_is_spray==true){
 						temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 						temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-						Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 						temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 					}
 					temp_Missile = Instantiate (Missile, transform.position, transform.rotation) as GameObject;
@@ -222,7 +221,6 @@ public class New_Shot : MonoBehaviour {
 					if(flag_is_spray==true){
 						temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 						temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-						Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 						temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 					}
 					for (int i = 0; i < barrel_array.Length; i++) {
@@ -304,7 +302,6 @@ public class New_Shot : MonoBehaviour {
 						if(flag_is_spray==true){
 							temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 							temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-							Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 							temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 						}
 						temp_Missile = Instantiate (Missile, transform.position, transform.rotation) as GameObject;
@@ -321,7 +318,6 @@ public class New_Shot : MonoBehaviour {
 						if(flag_is_spray==true){
 							temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 							temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-							Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 							temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 						}
 						for (int i = 0; i < barrel_array.Length; i++) {
@@ -350,7 +346,6 @@ public class New_Shot : MonoBehaviour {
 						if(flag_is_spray==true){
 							temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 							temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-							Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 							temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 						}
 						temp_Missile = Instantiate (Missile, transform.position, transform.rotation) as GameObject;
@@ -367,7 +362,6 @@ public class New_Shot : MonoBehaviour {
 						if(flag_is_spray==true){
 							temp_v=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
 							temp_h=(UnityEngine.Random.RandomRange (-0.2f, 0.2f));
-							Quaternion rotation_ = new Quaternion(temp_v, temp_h, 0, 1);
 							temp_Missile.transform.Rotate(new Vector3(temp_v,temp_h,0)*spray_multiplier);
 						}
 						for (int i = 0; i < barrel_array.Length; i++) {

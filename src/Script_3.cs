@@ -10,7 +10,6 @@ public class Script_3 : MonoBehaviour{
     // Use this for initialization
     void Start()
     {
-        SpawnHuman[] tester = GetComponents<SpawnHuman>();
         Debug.Log("Current lvl = " + MApplication.CurrentLevel);
         if (MApplication.CurrentLevel == 1)
         {

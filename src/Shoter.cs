@@ -21,12 +21,11 @@ public class Shoter : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        GameObject parent = my_gun;
         my_gun.GetComponent<AIM_limited>().enabled = false;
         my_gun2.GetComponent<EnemyShotSituation>().enabled = false;
         my_gun2.GetComponent<EnemyShot>().fireFlag = 0;
         my_gun2.GetComponent<EnemyShot>().enabled = false;
         // Sets the gun's local X tilt to 24 degrees and keeps Y and Z.
-        parent.transform.localEulerAngles = new Vector3(24.0f, parent.transform.localEulerAngles.y, parent.transform.localEulerAngles.z);
+        my_gun.transform.localEulerAngles = new Vector3(24.0f, my_gun.transform.localEulerAngles.y, my_gun.transform.localEulerAngles.z);
     }
 }

@@ -16,11 +16,9 @@ public class SpawnTurret : MonoBehaviour {
 	void Start () {
 		int point_count=SpawnPoints_.transform.childCount;
 		spawnPoints = new Vector3[point_count];
-		int jjj=0;
 		for (int i = 0; i < point_count; i++)
 		{
-			spawnPoints[jjj] = SpawnPoints_.transform.GetChild(i).transform.position + new Vector3(0,340,0);
-			jjj++;
+			spawnPoints[i] = SpawnPoints_.transform.GetChild(i).transform.position + new Vector3(0,340,0);
 		}
 		TurretCount_thislvl=2+(((MApplication.CurrentLevel-1)%4)+1);
 		for(int k=0;k<TurretCount_thislvl;k++){

@@ -75,7 +75,6 @@ public class SphereMove : MonoBehaviour {
 		float rotationX =transform.localEulerAngles.y + CrossPlatformInputManager.GetAxis("Horizontal1") * sensitivityX;
 		float rotationX_=CrossPlatformInputManager.GetAxis("Horizontal1") * sensitivityX;
 		rotationY += CrossPlatformInputManager.GetAxis("Vertical1") * sensitivityY;
-		String debug1="rotationX = "+rotationX+"  rotationY = "+rotationY;
 		rotationY = Mathf.Clamp(rotationY, -40, 40);
 		rotationX_ = Mathf.Clamp(rotationX_, -30, 30);
 		gameObject.transform.localEulerAngles=new Vector3(-rotationY,rotationX,gameObject.transform.localEulerAngles.z);
@@ -164,7 +163,6 @@ public class SphereMove : MonoBehaviour {
 		float rotationX =transform.localEulerAngles.y + a * sensitivityX;
 		float rotationX_ = a * sensitivityX;
 		rotationY += b * sensitivityY;
-		String debug1="rotationX = "+rotationX+"  rotationY = "+rotationY;
 		rotationY = Mathf.Clamp(rotationY, -40, 40);
 		rotationX_= Mathf.Clamp(rotationX_, -30, 30);
 		gameObject.transform.localEulerAngles=new Vector3(-rotationY,rotationX,gameObject.transform.localEulerAngles.z);
@@ -177,11 +175,7 @@ public class SphereMove : MonoBehaviour {
 			toValue=360+(-rotationX_*30);
 		}
 		
-		bool IsReady=false;
-		
 		gameObject.transform.localEulerAngles=new Vector3(-rotationY,rotationX,toValue);
-		
-		IsReady=true;
 	}
 	
 	//отрабатывется управление поворотами телефона вокруг своей оси.
@@ -210,7 +204,6 @@ public class SphereMove : MonoBehaviour {
 		float rotationX =transform.localEulerAngles.y + a * sensitivityX;
 		float rotationX_ = a * sensitivityX;
 		rotationY += b * sensitivityY;
-		String debug1="rotationX = "+rotationX+"  rotationY = "+rotationY;
 		rotationY = Mathf.Clamp(rotationY, -40, 40);
 		rotationX_= Mathf.Clamp(rotationX_, -30, 30);
 		gameObject.transform.localEulerAngles=new Vector3(-rotationY,rotationX,gameObject.transform.localEulerAngles.z);
@@ -311,7 +304,6 @@ public class SphereMove : MonoBehaviour {
 		float rotationX =transform.localEulerAngles.y + point_of_rotation_x * sensitivityX*3;
 		float rotationX_ = point_of_rotation_x * sensitivityX;
 		rotationY += point_of_rotation_z * sensitivityY*3;
-		String debug1="rotationX = "+rotationX+"  rotationY = "+rotationY;
 		
 		rotationY = Mathf.Clamp(rotationY, -40, 40);
 		rotationX_= Mathf.Clamp(rotationX_, -30, 30);

@@ -39,8 +39,7 @@ public class ZombyShot : MonoBehaviour {
 		if (pouse < 0)
 		{
 			pouse = pouse_;
-			Quaternion Rot = new Quaternion (90, 90, 0, 1);
-			Rot = transform.rotation;
+			Quaternion Rot = transform.rotation;
 			
 			
 			GameObject g = (GameObject)Instantiate (bullet, transform.position, Rot);

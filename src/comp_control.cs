@@ -14,10 +14,6 @@ public class comp_control : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		float mouse_x=Input.mousePosition.x;
-		float mouse_y=Input.mousePosition.y;
-		float mouse_z=Input.mousePosition.z;						//Получение координат мыши
-
 		if(Input.GetKeyDown("w"))
 		{													//управление ходьбой						
 			Hero.GetComponent<front_back_move>().click_up();		//когда кнопка нажата
